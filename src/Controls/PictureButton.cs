@@ -1,0 +1,126 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace CEWizards.Controls
+{
+	/// <summary>
+	/// Toggle button that belongs to one group in which only one button can be on at a time; hover
+	/// shows its labels.
+	/// </summary>
+	public class PictureButton: PictureBox
+	{
+		protected Image onPic;
+		protected Image offPic;
+		protected Image HoverPic;
+		protected bool on;
+		protected Control[] labels;
+
+		public PictureButton()
+		{
+		}
+
+		/// <summary>
+		/// The handlers are attached here, so the button ignores the mouse until Load runs.
+		/// </summary>
+		public void Load(Image pic1, Image pic2, Image pic3, bool isOn, Control[] LabelCollection)
+		{
+			onPic = pic1;
+			offPic = pic2;
+			HoverPic = pic3;
+			on = isOn;
+			labels = LabelCollection;
+
+			MouseMove += new MouseEventHandler(PictureHover);
+			Click += new EventHandler(ClickHandler);
+			// OnToggle is static, so when any loaded PictureButton turns on, every other one, on
+			// any form, turns off.
+			OnToggle += new EventHandler(ToggleHandler);
+			Image = offPic;
+		}
+
+		public bool IsOn
+		{
+			get
+			{
+				return on;
+			}
+		}
+
+		//Toggle event
+		public static event EventHandler OnToggle;
+
+		//Highlight a Picture
+		private void Highlight(Image PicToShow)
+		{
+			if(Image != PicToShow)
+			{
+				Image = PicToShow;
+			}
+
+			if (labels != null)
+			{
+				foreach (Control c in labels)
+					c.Visible = true;
+			}
+		}
+
+		public void UnHover()
+		{
+			// A button that is on keeps its picture and its labels.
+			if(on == false && Image != offPic)
+			{
+				Image = offPic;
+				
+				if (labels != null)
+				{
+					foreach (Control c in labels)
+						c.Visible = false;
+				}
+			}
+		}
+
+
+		private void Hover()
+		{
+			Highlight(HoverPic);
+		}
+
+		public void TurnOff()
+		{
+			on = false;
+			UnHover();
+		}
+
+		private void TurnOn()
+		{
+			Highlight(onPic);
+			on = true;
+			//Broadcast to other PictureButtons that this is on
+			if(OnToggle != null)
+			{
+				OnToggle(this, new EventArgs());
+			}
+		}
+
+		private void PictureHover(object sender, MouseEventArgs e)
+		{
+			Hover();
+		}
+		private void ClickHandler(object sender, EventArgs e)
+		{
+			TurnOn();
+		}
+		
+		private void ToggleHandler(object sender, EventArgs e)
+		{
+			PictureButton p = (PictureButton)sender;
+			// The sender also receives its own broadcast; skipping it keeps the clicked button on.
+			if(p != null && p != this)
+			{
+				TurnOff();
+			}
+		}
+	}
+
+}
