@@ -70,9 +70,9 @@ namespace CEWizards
 				WindowState == (FormWindowState)258)
 			{
 				// Center the step so it appears nicely while in full screen mode.
-				System.Drawing.Point newPoint = new Point(Size.Width/2, Size.Height/2);
-				// The offset is taken from the form's outer Size. For example, an 800x600 form and
-				// a 400x300 step give a location of (200,150).
+				System.Drawing.Point newPoint = new Point(PanelStep.Size.Width/2, PanelStep.Size.Height/2);
+				// The offset is taken from PanelStep, which holds the step. For example, an 800x600
+				// panel and a 400x300 step give a location of (200,150).
 				newPoint.X -= currentStep.Size.Width/2;
 				newPoint.Y -= currentStep.Size.Height/2;
 

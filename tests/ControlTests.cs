@@ -15,6 +15,14 @@ namespace CEWizards.Tests
 		public void Hover() { OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0)); }
 	}
 
+	/// <summary>
+	/// Lets a test paint only a part of a TransparentProgressPictureBox.
+	/// </summary>
+	public class PartlyPaintedProgress : TransparentProgressPictureBox
+	{
+		public void PaintPart(Graphics g, Rectangle clip) { OnPaint(new PaintEventArgs(g, clip)); }
+	}
+
 	public class ControlTests
 	{
 		static Bitmap Filled(int width, int height, Color color)
@@ -51,6 +59,11 @@ namespace CEWizards.Tests
 			Assert.False(a.IsOn);
 			Assert.Same(off, a.Image);
 			Assert.False(labelA.Visible);
+
+			// A disposed button, as on a closed form, no longer hears the others turn on.
+			b.Dispose();
+			a.Press();
+			Assert.True(b.IsOn);
 		}
 
 		[Fact]
@@ -130,7 +143,7 @@ namespace CEWizards.Tests
 			PictureBox peer = new PictureBox();
 			peer.Bounds = new Rectangle(0, 0, 50, 50);
 			peer.Image = Filled(50, 50, Color.Blue);
-			TransparentProgressPictureBox box = new TransparentProgressPictureBox();
+			PartlyPaintedProgress box = new PartlyPaintedProgress();
 			box.Bounds = new Rectangle(10, 20, 20, 20);
 			Bitmap picture = Filled(20, 20, Color.White);
 			using (Graphics g = Graphics.FromImage(picture))
@@ -144,6 +157,17 @@ namespace CEWizards.Tests
 			{
 				Assert.Equal(Color.Black.ToArgb(), b.GetPixel(5, 10).ToArgb());
 				Assert.Equal(Color.Blue.ToArgb(), b.GetPixel(15, 10).ToArgb());
+			}
+
+			// Only the lower half is invalidated, as when a window that covered it goes away.
+			using (Bitmap b = Filled(20, 20, Color.Magenta))
+			using (Graphics g = Graphics.FromImage(b))
+			{
+				g.SetClip(new Rectangle(0, 10, 20, 10));
+				box.PaintPart(g, new Rectangle(0, 10, 20, 10));
+				Assert.Equal(Color.Black.ToArgb(), b.GetPixel(5, 15).ToArgb());
+				Assert.Equal(Color.Blue.ToArgb(), b.GetPixel(15, 15).ToArgb());
+				Assert.Equal(Color.Magenta.ToArgb(), b.GetPixel(5, 5).ToArgb());
 			}
 		}
 	}

@@ -105,7 +105,7 @@ namespace CEWizards.Tests
 				wizard.CurrentStep = step;
 				Assert.Equal(FormWindowState.Maximized, wizard.WindowState);
 				Assert.Equal(DockStyle.None, step.Dock);
-				Assert.Equal(new Point(wizard.Size.Width / 2 - 100, wizard.Size.Height / 2 - 50), step.Location);
+				Assert.Equal(new Point(wizard.PanelStep.Width / 2 - 100, wizard.PanelStep.Height / 2 - 50), step.Location);
 				Assert.True(wizard.TopMost);
 			}
 		}

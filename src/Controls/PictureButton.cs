@@ -34,9 +34,21 @@ namespace CEWizards.Controls
 			MouseMove += new MouseEventHandler(PictureHover);
 			Click += new EventHandler(ClickHandler);
 			// OnToggle is static, so when any loaded PictureButton turns on, every other one, on
-			// any form, turns off.
+			// any form, turns off. Dispose leaves it again.
 			OnToggle += new EventHandler(ToggleHandler);
 			Image = offPic;
+		}
+
+		/// <summary>
+		/// Leaves the static OnToggle, which would otherwise keep this button referenced.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				OnToggle -= new EventHandler(ToggleHandler);
+			}
+			base.Dispose( disposing );
 		}
 
 		public bool IsOn
@@ -67,8 +79,12 @@ namespace CEWizards.Controls
 
 		public void UnHover()
 		{
-			// A button that is on keeps its picture and its labels.
-			if(on == false && Image != offPic)
+			// A button that is on gets its on picture back and keeps its labels.
+			if(on == true)
+			{
+				Image = onPic;
+			}
+			else if(Image != offPic)
 			{
 				Image = offPic;
 				

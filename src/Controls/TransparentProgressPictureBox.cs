@@ -167,10 +167,11 @@ namespace CEWizards.Controls
 			Graphics grOffscreen;
 			int leftx = 0, topy = 0;
 
-			// Create offscreen image to draw to 
+			// Create offscreen image to draw to, covering the clip area in client coordinates
 			Rectangle rcClip = e.ClipRectangle;
 			bmpOffscreen = new Bitmap(rcClip.Width, e.ClipRectangle.Height);
 			grOffscreen = Graphics.FromImage(bmpOffscreen);
+			grOffscreen.TranslateTransform(-rcClip.X, -rcClip.Y);
 
 			// Get the correct background color for upper left corner
 			SolidBrush BackGroundBrush = new SolidBrush(Parent.BackColor);
@@ -253,11 +254,13 @@ namespace CEWizards.Controls
 				((TransparentProgressPictureBox)this.PeerInFront).SetInvalid();
             }
 
-			e.Graphics.DrawImage(bmpOffscreen, 0, 0);
+			e.Graphics.DrawImage(bmpOffscreen, rcClip.X, rcClip.Y);
 
 			// Clean
 			grOffscreen.Dispose();
 			bmpOffscreen.Dispose();
+			BackGroundBrush.Dispose();
+			imageAttributes.Dispose();
 
 			// don't get cought in a loop of redrawing, if bValid already set to false
 			this.bValid = true;
