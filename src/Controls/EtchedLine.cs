@@ -14,7 +14,7 @@ namespace CEWizards.Controls
 		{
 			Graphics g = pe.Graphics;
 
-			using (Pen grayPen = new Pen( Color.FromArgb( 128, 128, 128 ) ))
+			using (Pen grayPen = new Pen( Color.Gray ))
 			{
 				g.DrawLine( grayPen, 0, 0, Width, 0 );
 			}

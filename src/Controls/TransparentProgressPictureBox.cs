@@ -231,7 +231,7 @@ namespace CEWizards.Controls
 				graphics.Dispose();
 				image.Dispose();
 				// White pixels of this image become transparent only when a peer behind was drawn.
-				imageAttributes.SetColorKey(Color.FromArgb(255, 255, 255), Color.FromArgb(255, 255, 255));
+				imageAttributes.SetColorKey(Color.White, Color.White);
 			} // if
 			
 			// draw the picture
