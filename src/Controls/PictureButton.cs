@@ -23,11 +23,11 @@ namespace CEWizards.Controls
 		/// <summary>
 		/// The handlers are attached here, so the button ignores the mouse until Load runs.
 		/// </summary>
-		public void Load(Image pic1, Image pic2, Image pic3, bool isOn, Control[] LabelCollection)
+		public void Load(Image onPicture, Image offPicture, Image hoverPicture, bool isOn, Control[] LabelCollection)
 		{
-			onPic = pic1;
-			offPic = pic2;
-			HoverPic = pic3;
+			onPic = onPicture;
+			offPic = offPicture;
+			HoverPic = hoverPicture;
 			on = isOn;
 			labels = LabelCollection;
 
