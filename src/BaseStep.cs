@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using CEWizards;
 
 namespace CEWizards
 {
@@ -176,9 +175,9 @@ namespace CEWizards
 		public void ShowButtons()
 		{
 			// Each button shows only when its bit is set in VisibleButtons.
-			Wizard.Next_Button.Visible = (((VisibleButtons & VB.nextButton) == VB.nextButton));
-			Wizard.Cancel_Button.Visible = (((VisibleButtons & VB.cancelButton) == VB.cancelButton));
-			Wizard.Back_Button.Visible = (((VisibleButtons & VB.backButton) == VB.backButton));
+			Wizard.Next_Button.Visible = (VisibleButtons & VB.nextButton) == VB.nextButton;
+			Wizard.Cancel_Button.Visible = (VisibleButtons & VB.cancelButton) == VB.cancelButton;
+			Wizard.Back_Button.Visible = (VisibleButtons & VB.backButton) == VB.backButton;
 		}
 
 		/// <summary>
