@@ -169,7 +169,7 @@ namespace CEWizards.Controls
 
 			// Create offscreen image to draw to, covering the clip area in client coordinates
 			Rectangle rcClip = e.ClipRectangle;
-			bmpOffscreen = new Bitmap(rcClip.Width, e.ClipRectangle.Height);
+			bmpOffscreen = new Bitmap(rcClip.Width, rcClip.Height);
 			grOffscreen = Graphics.FromImage(bmpOffscreen);
 			grOffscreen.TranslateTransform(-rcClip.X, -rcClip.Y);
 
